@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class RotateCanvas : MonoBehaviour
+{
+
+    private void Update()
+    {
+        //It faces camera
+        var dir = Camera.main.transform.position - transform.position;
+        // The canvas faces away from the camera direction, so world-space UI reads correctly.
+        transform.rotation = Quaternion.LookRotation(dir);
+    }
+}
