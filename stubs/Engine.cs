@@ -351,7 +351,7 @@ namespace UnityEngine
 			}
 			foreach (Call c in calls.ToList().Where(c => Time.time >= c.at))
 			{
-				if (c.repeat > 0f && !c.owner.destroyed)
+				if (c.repeat > 0f)
 				{
 					c.at += c.repeat;
 				}
@@ -359,10 +359,7 @@ namespace UnityEngine
 				{
 					calls.Remove(c);
 				}
-				if (!c.owner.destroyed)
-				{
-					Send(c.owner, c.name);
-				}
+				Send(c.owner, c.name);
 			}
 			foreach (Routine r in routines.ToList().Where(r => r.frame < Time.frameCount && Time.time >= r.at && routines.Contains(r)))
 			{
