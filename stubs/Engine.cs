@@ -487,13 +487,15 @@ namespace UnityEngine
 
 		static void Pair((Collider a, Collider b) p, string message)
 		{
-			foreach (Behaviour b in p.a.gameObject.components.OfType<Behaviour>().Where(b => b.Live).ToList())
+			Tell(p.a.gameObject, message, p.b);
+			Tell(p.b.gameObject, message, p.a);
+		}
+
+		static void Tell(GameObject g, string message, Collider other)
+		{
+			foreach (Behaviour b in g.components.OfType<Behaviour>().Where(b => b.Live).ToList())
 			{
-				Send(b, message, p.b);
-			}
-			foreach (Behaviour b in p.b.gameObject.components.OfType<Behaviour>().Where(b => b.Live).ToList())
-			{
-				Send(b, message, p.a);
+				Send(b, message, other);
 			}
 		}
 
