@@ -457,11 +457,11 @@ namespace UnityEngine
 		// OnTriggerEnter on its first frame, OnTriggerStay every frame and OnTriggerExit when they part.
 		static void Triggers()
 		{
-			List<Collider> all = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().ToList();
+			Collider[] all = Object.FindObjectsOfType<Collider>();
 			var now = new HashSet<(Collider, Collider)>();
-			for (int i = 0; i < all.Count; i++)
+			for (int i = 0; i < all.Length; i++)
 			{
-				for (int j = i + 1; j < all.Count; j++)
+				for (int j = i + 1; j < all.Length; j++)
 				{
 					Collider a = all[i], b = all[j];
 					if (a.gameObject != b.gameObject && (a.isTrigger || b.isTrigger) && Vector3.Distance(a.worldCenter, b.worldCenter) < a.worldRadius + b.worldRadius)
