@@ -18,7 +18,7 @@ namespace UnityEngine
 		{
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = Engine.Clone((GameObject)original, null, map);
-			foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
+			foreach (var pair in map.Where(p => p.Key is Component))
 			{
 				foreach (FieldInfo f in pair.Key.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
@@ -510,9 +510,6 @@ namespace UnityEngine
 			{
 				map[c] = copy.Add((Component)Activator.CreateInstance(c.GetType(), true));
 			}
-			copy.transform.localScale = original.transform.localScale;
-			copy.transform.localPosition = original.transform.localPosition;
-			copy.transform.localRotation = original.transform.localRotation;
 			foreach (Transform t in original.transform.children)
 			{
 				Clone(t.gameObject, copy.transform, map);
