@@ -3,6 +3,8 @@ using UnityEngine.Advertisements;
 
 public class Ads : MonoBehaviour
 {
+    static float timeScale = 1f;
+
     public static void ShowAd()
     {
         // Needs the "video" placement; when no ad is ready the call does nothing.
@@ -16,6 +18,7 @@ public class Ads : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
+            timeScale = Time.timeScale;
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show("rewardedVideo", options);
         }
@@ -35,12 +38,13 @@ public class Ads : MonoBehaviour
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");
-				// Time scale is set back to 1 only on skip or failure.
-				Time.timeScale = 1f;
+				// On skip or failure the time scale goes back to what it was when the ad was asked for,
+				// so a paused game stays paused.
+				Time.timeScale = timeScale;
                 break;
             case ShowResult.Failed:
                 Debug.LogError("The ad failed to be shown.");
-				Time.timeScale = 1f;
+				Time.timeScale = timeScale;
                 break;
         }
     }

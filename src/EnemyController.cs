@@ -43,9 +43,8 @@ public class EnemyController : MonoBehaviour {
 		evolutionLevel += (simple - 1);
 		agent.speed = simple * baseSpeed;
 		transform.localScale = Vector3.one * simple;	//и запоминаем его
-		// simple / 2 is integer division: 1 gives 0 and 3 gives 1, so with baseSize 1 the range
-		// becomes 0, 12 or 12 before the floor below lifts it.
-		attackRange *= (simple / 2);	//Радиус атаки враг получает в зависимости от его размера
+		// With baseSize 1 the range becomes 6, 12 or 18 before the floor below lifts it.
+		attackRange *= (simple / 2f);	//Радиус атаки враг получает в зависимости от его размера
 		if (attackRange < 15) attackRange = 15;	//Защита от слишком маленького радиуса атаки
 
 		//Заполняем лист точек вейпоинтов, и удоляем эти точки

@@ -6,7 +6,7 @@ public class RotateCanvas : MonoBehaviour
     private void Update()
     {
         //It faces camera
-        var dir = Camera.main.transform.position - transform.position;
+        var dir = transform.position - Camera.main.transform.position;
         // The canvas faces away from the camera direction, so world-space UI reads correctly.
         transform.rotation = Quaternion.LookRotation(dir);
     }

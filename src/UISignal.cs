@@ -65,11 +65,16 @@ public class UISignal : MonoBehaviour
 		}
 	}
 
+	void OnDisable ()
+	{
+		// Leaving the scene, by the reload or a restart during the slow-down, gives back normal time.
+		Time.timeScale = 1f;
+	}
+
 	IEnumerator TimeSlowing()
 	{
-		// The loop runs only while timeScale is already below 0.5, so from normal speed the level
-		// reloads after one second.
-		while (Time.timeScale < 0.5f)
+		// Time slows down to half speed, then the level reloads after one more (scaled) second.
+		while (Time.timeScale > 0.5f)
 		{
 			Time.timeScale -= 0.01f;
 			yield return null;

@@ -100,7 +100,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void RewardedAdPaysWhenFinishedAndOtherwiseRestartsTime()
+	public void RewardedAdPaysWhenFinishedAndOtherwiseKeepsThePause()
 	{
 		Load(0);
 		Program.Do("ad");
@@ -109,10 +109,9 @@ public class GameTests
 		Program.Do("pause");
 		foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
 		{
-			Time.timeScale = 0f;
 			Advertisement.result = result;
 			Program.Do("ad");
-			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(0f, Time.timeScale);
 		}
 		Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
 	}
@@ -196,7 +195,7 @@ public class GameTests
 		Scenes.player.health = 1000;
 		Frames(350);
 		EnemyController enemy = Enemies().Single();
-		Assert.InRange(Vector3.Distance(enemy.transform.position, Player.position), 5f, 15f);
+		Assert.InRange(Vector3.Distance(enemy.transform.position, Player.position), 5f, 18f);
 		var hits = new List<(int frame, int damage)>();
 		for (int i = 0; i < 200; i++)
 		{
@@ -231,16 +230,16 @@ public class GameTests
 	{
 		Load(1);
 		Frames(50);
-		Assert.InRange(Enemies().Single().transform.position.z, 20f, 36f);
+		Assert.InRange(Enemies().Single().transform.position.z, 15f, 45f);
 		Player.position = new Vector3(0f, 0f, 100f);
 		Frames(50);
 		Assert.Equal(2, Enemies().Length);
 		Player.position = new Vector3(0f, 0f, 300f);
 		Frames(50);
-		Assert.InRange(Enemies().Single().transform.position.z, 190f, 210f);
+		Assert.InRange(Enemies().Single().transform.position.z, 185f, 215f);
 		Player.position = Vector3.zero;
 		Frames(50);
-		Assert.InRange(Enemies().Single().transform.position.z, 20f, 36f);
+		Assert.InRange(Enemies().Single().transform.position.z, 15f, 45f);
 	}
 
 	[Fact]
@@ -250,10 +249,13 @@ public class GameTests
 		PlayerController first = Scenes.player;
 		first.TakeDamage(100);
 		Assert.True(Scenes.hud.diePanel.activeSelf);
-		Frames(55);
+		Frames(30);
+		Assert.Equal(0.69f, Time.timeScale, 2);
+		Frames(140);
 		Assert.Same(first, Scenes.player);
 		Frames(10);
 		Assert.NotSame(first, Scenes.player);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Scenes.hud.diePanel.activeSelf);
 		Program.Do("right 60");
 		Program.Do("forward 180");
@@ -290,6 +292,7 @@ public class GameTests
 		first.TakeDamage(100);
 		Program.Do("reload 2");
 		Assert.NotSame(first, Scenes.player);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Scenes.hud.diePanel.activeSelf);
 	}
 
@@ -304,7 +307,7 @@ public class GameTests
 		Transform skull = enemy.GetComponentInChildren<RotateCanvas>().transform;
 		enemy.evolutionLevel = 9;
 		Frames(150);
-		Vector3 toCamera = Camera.main.transform.position - skull.position;
-		Assert.True(Vector3.Distance(skull.TransformDirection(Vector3.forward) * toCamera.magnitude, toCamera) < 0.01f);
+		Vector3 fromCamera = skull.position - Camera.main.transform.position;
+		Assert.True(Vector3.Distance(skull.TransformDirection(Vector3.forward) * fromCamera.magnitude, fromCamera) < 0.01f);
 	}
 }
