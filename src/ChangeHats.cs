@@ -1,13 +1,13 @@
 using UnityEngine;
-using UIText = UnityEngine.UI.Text;
+using UnityEngine.UI;
 
 public class ChangeHats : MonoBehaviour
 {
     public GameObject[] hats;
     public GameObject unlockedUI;
     public GameObject lockedUI;
-    public UIText priceText;
-    public UIText coins;
+    public Text priceText;
+    public Text coins;
     public int[] prices;
     public int lookingAt = 0;
 

@@ -1,17 +1,14 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using UItext = UnityEngine.UI.Text;
-using UIslider = UnityEngine.UI.Slider;
-using UImage = UnityEngine.UI.Image;
 
 public class UISignal : MonoBehaviour
 {
-	public UItext coins;
-	public UItext evoLevel;
-	public UIslider hp;
-	public UIslider energy;
-	public UIslider score;
+	public Text coins;
+	public Text evoLevel;
+	public Slider hp;
+	public Slider energy;
+	public Slider score;
 	public GameObject evolve;
 	public GameObject diePanel;
 	bool dieOnce = true;

@@ -181,10 +181,6 @@ namespace UnityEngine.UI
 			set { current = Math.Clamp(value, 0f, 1f); }
 		}
 	}
-
-	public class Image : Component
-	{
-	}
 }
 
 namespace UnityEngine.Advertisements
