@@ -36,15 +36,15 @@ public class EnemyController : MonoBehaviour {
 		//Находим NavAgent
 		agent = GetComponent<NavMeshAgent>();
 		//Задаем размер и соответственно уровень врага, а также скорость
-		int simple = Random.Range(1, 4);
+		int size = Random.Range(1, 4);
 		// Random.Range on ints excludes the upper bound, so the size factor is 1, 2 or 3 before
 		// baseSize scales it.
-		simple *= baseSize;
-		evolutionLevel += (simple - 1);
-		agent.speed = simple * baseSpeed;
-		transform.localScale = Vector3.one * simple;	//и запоминаем его
+		size *= baseSize;
+		evolutionLevel += (size - 1);
+		agent.speed = size * baseSpeed;
+		transform.localScale = Vector3.one * size;	//и запоминаем его
 		// With baseSize 1 the range becomes 6, 12 or 18 before the floor below lifts it.
-		attackRange *= (simple / 2f);	//Радиус атаки враг получает в зависимости от его размера
+		attackRange *= (size / 2f);	//Радиус атаки враг получает в зависимости от его размера
 		if (attackRange < 15) attackRange = 15;	//Защита от слишком маленького радиуса атаки
 
 		//Заполняем лист точек вейпоинтов, и удоляем эти точки
