@@ -32,9 +32,7 @@ public class Ads : MonoBehaviour
                 Debug.Log("The ad was successfully shown.");
 				// A finished rewarded ad adds 10 coins straight to PlayerPrefs; the open screens
 				// pick this up on their next refresh.
-				int give = 10;
-				int i = PlayerPrefs.GetInt("Coins");
-				PlayerPrefs.SetInt("Coins", give + i);
+				PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 10);
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");

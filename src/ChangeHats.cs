@@ -41,8 +41,7 @@ public class ChangeHats : MonoBehaviour
 
     int GetPPCoins()
     {
-        int lGem = PlayerPrefs.GetInt("Coins");
-        return lGem;
+        return PlayerPrefs.GetInt("Coins");
     }
 
     void SetPPCoins(int i)

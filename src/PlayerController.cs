@@ -187,7 +187,7 @@ public class PlayerController : MonoBehaviour
 		{
 			// At level 1 the rush multiplies speed by 2.0; from level 21 up the factor is 0 or
 			// less.
-			curSpeed *= 2.1f - ((float)evolutionLevel / 10f);	//Бежим быстрее в рывке, 2,1 если эволюции нет, иначе меньше
+			curSpeed *= 2.1f - (evolutionLevel / 10f);	//Бежим быстрее в рывке, 2,1 если эволюции нет, иначе меньше
 			energy -= 0.1f;	//Уменьшаем энергию
 		}
 	}
